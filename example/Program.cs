@@ -158,8 +158,9 @@ public static class Game
     {
         var repeat = Regex.Match(line, @"\*(\d+)\s*$");
         var words = line[..(repeat.Success ? repeat.Index : line.Length)].Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        int frames = repeat.Success ? int.Parse(repeat.Groups[1].Value) : 1;
         foreach (var sound in sounds) sound.source.plays = 0;
-        for (int frame = 0; frame < (repeat.Success ? int.Parse(repeat.Groups[1].Value) : 1); frame++)
+        for (int frame = 0; frame < frames; frame++)
         {
             Input.Hold(words.Where(w => keys.Contains(w)).ToArray());
             Engine.Frame(() =>

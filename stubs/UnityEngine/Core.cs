@@ -46,8 +46,9 @@ namespace UnityEngine
 
         public static void Hold(params string[] keys)
         {
-            down = new(keys.Where(k => !held.Contains(k.ToLower())).Select(k => k.ToLower()));
-            held = new(keys.Select(k => k.ToLower()));
+            var now = keys.Select(k => k.ToLower()).ToHashSet();
+            down = now.Except(held).ToHashSet();
+            held = now;
         }
 
         static float Key(string key) => held.Contains(key) ? 1 : 0;
