@@ -153,7 +153,7 @@ public static class Game
         return g;
     }
 
-    /// <summary>Runs one line of input: its placements and messages, then the engine's frame; `*N` runs it N frames.</summary>
+    /// <summary>Runs one line of input as a frame, its placements and messages where the engine delivers contacts; `*N` runs it N frames.</summary>
     public static void Line(string line)
     {
         var repeat = Regex.Match(line, @"\*(\d+)\s*$");

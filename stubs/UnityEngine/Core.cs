@@ -69,7 +69,7 @@ namespace UnityEngine
         {
             GameObject g => Engine.scene.Contains(g),
             Component c => c.gameObject,
-            _ => obj is not null,
+            _ => false,
         };
     }
 
