@@ -114,7 +114,7 @@ public static class Game
         Box(Make("Gem", 4, 1, "Gem"), 1, 1);
 
         frog = Enemy("Frog", 15, 0.5f);
-        var f = frog.AddComponent<Frogsrcript>();
+        var f = frog.AddComponent<Frogscript>();
         f.leftPoint = Make("FrogLeft", 12, 0.5f).transform;
         f.rightPoint = Make("FrogRight", 18, 0.5f).transform;
         f.groud = 1 << GroundLayer;

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Hops between two marker x positions, turning only while idle.
 /// </summary>
-public class Frogsrcript : Enemie
+public class Frogscript : Enemie
 {
     Rigidbody2D rbody;
     Collider2D coll;
