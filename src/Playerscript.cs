@@ -63,7 +63,7 @@ public class Playerscript : MonoBehaviour
     {
         Jump();
         ChangeAnimation();
-        Conllection();
+        Collection();
     }
     void PlayerMove()
     {
@@ -198,7 +198,7 @@ public class Playerscript : MonoBehaviour
     /// <summary>
     /// Handles at most one pickup per frame; a gem flag waits a frame if a cherry was also set.
     /// </summary>
-    void Conllection()
+    void Collection()
     {
         if (isCherry)
         {
